@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using GeneXus.Application;
 using GeneXus.Data;
 using GeneXus.Data.NTier;
@@ -724,6 +725,203 @@ namespace GeneXus.Programs
 		private string aP5_ErrorMessage ;
 		private GeneXus.Office.ExcelDocumentI AV15ExcelDocument ;
 		private GxSimpleCollection<string> GxV_OrgCUseCod ;
+	}
+
+	public class pract_excel_actividades__default : DataStoreHelperBase, IDataStoreHelper
+	{
+		protected Object[] conditional_P00232( IGxContext context ,
+											   string A37ActUseCod ,
+											   GxSimpleCollection<string> AV_GxV_OrgCUseCod ,
+											   string AV10CActDes ,
+											   DateTime AV18FechaInicio ,
+											   DateTime AV17FechaFin ,
+											   string A215CActDes ,
+											   DateTime A38ActFch )
+		{
+			String sWhereString = "";
+			String sInString = "";
+			String scmdbuf;
+			short[] GXv_int1 = new short[3];
+			Object[] GXv_Object2 = new Object[2];
+			scmdbuf = "SELECT T2.[ActReqUseCod] AS ActReqUseCod, T2.[ActSupUseCod] AS ActSupUseCod, T2.[TrabCod], T2.[FATCLICod], T2.[TTraCod], T1.[TrabCod_ST] AS TrabCod_ST, T1.[TActCod_ST] AS TActCod_ST, T1.[ActFch], T2.[CActDes], T1.[ActNro], T7.[TrabDes], T8.[TTraDes], T2.[CActFchIni], T2.[CActPorAva], T3.[TActDes] AS TActDes_ST, T1.[ActDes], T1.[ActHorFin], T1.[ActHorIni], T4.[UseApeMat] AS ActUseApeMat, T4.[UseApePat] AS ActUseApePat, T4.[UseNom] AS ActUseNom, T1.[UseCod] AS ActUseCod, T1.[CActCod], T5.[UseApeMat] AS ActSupUseApeMat, T5.[UseApePat] AS ActSupUseApePat, T5.[UseNom] AS ActSupUseNom, T6.[UseApeMat] AS ActReqUseApeMat, T6.[UseApePat] AS ActReqUseApePat, T6.[UseNom] AS ActReqUseNom, T2.[CActFchRepr], T2.[CActFchFin], T9.[FATCLINom], T2.[TareClie] FROM (((((((([ACTACTI10] T1 INNER JOIN [ACMACTI10] T2 ON T2.[CActCod] = T1.[CActCod]) LEFT JOIN [ACMTTAC10] T3 ON T3.[TrabCod] = T1.[TrabCod_ST] AND T3.[TActCod] = T1.[TActCod_ST]) INNER JOIN [NMUSU10] T4 ON T4.[UseCod] = T1.[UseCod]) INNER JOIN [NMUSU10] T5 ON T5.[UseCod] = T2.[ActSupUseCod]) LEFT JOIN [NMUSU10] T6 ON T6.[UseCod] = T2.[ActReqUseCod]) LEFT JOIN [ACMTRAB10] T7 ON T7.[TrabCod] = T2.[TrabCod]) LEFT JOIN [ACMTTRA10] T8 ON T8.[TTraCod] = T2.[TTraCod]) LEFT JOIN [FATCLI10] T9 ON T9.[FATCLICod] = T2.[FATCLICod])";
+			// One parameter per code of the collection; setParameters binds them first, in this
+			// order.
+			GxV_OrgCUseCod = AV_GxV_OrgCUseCod;
+			for ( int i = 1 ; i <= GxV_OrgCUseCod.Count ; i++ )
+			{
+				sInString = sInString + ((i==1) ? "" : ", ") + "@GxV_OrgCUseCod" + i;
+			}
+			scmdbuf = scmdbuf + " WHERE (T1.[UseCod] IN (" + sInString + "))";
+			if ( ! (String.IsNullOrEmpty(StringUtil.RTrim( AV10CActDes))) )
+			{
+				sWhereString = sWhereString + " and (T2.[CActDes] like @lV10CActDes)";
+			}
+			else
+			{
+				GXv_int1[0] = 1;
+			}
+			if ( ! (DateTime.MinValue==AV18FechaInicio) )
+			{
+				sWhereString = sWhereString + " and (T1.[ActFch] >= @AV18FechaInicio)";
+			}
+			else
+			{
+				GXv_int1[1] = 1;
+			}
+			if ( ! (DateTime.MinValue==AV17FechaFin) )
+			{
+				sWhereString = sWhereString + " and (T1.[ActFch] <= @AV17FechaFin)";
+			}
+			else
+			{
+				GXv_int1[2] = 1;
+			}
+			scmdbuf = scmdbuf + sWhereString;
+			scmdbuf = scmdbuf + " ORDER BY T1.[CActCod], T1.[ActNro]";
+			GXv_Object2[0] = scmdbuf;
+			GXv_Object2[1] = GXv_int1;
+			return GXv_Object2 ;
+		}
+
+		public override Object [] getDynamicStatement( int cursor ,
+													   IGxContext context ,
+													   Object [] dynConstraints )
+		{
+			switch ( cursor )
+			{
+					case 0 :
+					return conditional_P00232(context, (string)dynConstraints[0] , (GxSimpleCollection<string>)dynConstraints[1] , (string)dynConstraints[2] , (DateTime)dynConstraints[3] , (DateTime)dynConstraints[4] , (string)dynConstraints[5] , (DateTime)dynConstraints[6] );
+			}
+			return base.getDynamicStatement(cursor, context, dynConstraints);
+		}
+
+		public ICursor[] getCursors( )
+		{
+			cursorDefinitions();
+			return new Cursor[] {
+			new ForEachCursor(def[0])
+			};
+		}
+
+		public void getResults( int cursor ,
+								IFieldGetter rslt ,
+								Object[] buf )
+		{
+			switch ( cursor )
+			{
+					case 0 :
+					((string[]) buf[0])[0] = rslt.getVarchar(1);
+					((bool[]) buf[1])[0] = rslt.wasNull(1);
+					((string[]) buf[2])[0] = rslt.getVarchar(2);
+					((string[]) buf[3])[0] = rslt.getString(3, 5);
+					((bool[]) buf[4])[0] = rslt.wasNull(3);
+					((string[]) buf[5])[0] = rslt.getVarchar(4);
+					((bool[]) buf[6])[0] = rslt.wasNull(4);
+					((string[]) buf[7])[0] = rslt.getString(5, 5);
+					((bool[]) buf[8])[0] = rslt.wasNull(5);
+					((string[]) buf[9])[0] = rslt.getString(6, 5);
+					((string[]) buf[10])[0] = rslt.getString(7, 2);
+					((bool[]) buf[11])[0] = rslt.wasNull(7);
+					((DateTime[]) buf[12])[0] = rslt.getGXDate(8);
+					((string[]) buf[13])[0] = rslt.getVarchar(9);
+					((bool[]) buf[14])[0] = rslt.wasNull(9);
+					((int[]) buf[15])[0] = rslt.getInt(10);
+					((string[]) buf[16])[0] = rslt.getVarchar(11);
+					((string[]) buf[17])[0] = rslt.getVarchar(12);
+					((DateTime[]) buf[18])[0] = rslt.getGXDate(13);
+					((bool[]) buf[19])[0] = rslt.wasNull(13);
+					((short[]) buf[20])[0] = rslt.getShort(14);
+					((bool[]) buf[21])[0] = rslt.wasNull(14);
+					((string[]) buf[22])[0] = rslt.getVarchar(15);
+					((string[]) buf[23])[0] = rslt.getVarchar(16);
+					((DateTime[]) buf[24])[0] = rslt.getGXDateTime(17);
+					((DateTime[]) buf[25])[0] = rslt.getGXDateTime(18);
+					((string[]) buf[26])[0] = rslt.getString(19, 20);
+					((bool[]) buf[27])[0] = rslt.wasNull(19);
+					((string[]) buf[28])[0] = rslt.getString(20, 20);
+					((bool[]) buf[29])[0] = rslt.wasNull(20);
+					((string[]) buf[30])[0] = rslt.getString(21, 30);
+					((bool[]) buf[31])[0] = rslt.wasNull(21);
+					((string[]) buf[32])[0] = rslt.getVarchar(22);
+					((string[]) buf[33])[0] = rslt.getString(23, 16);
+					((string[]) buf[34])[0] = rslt.getString(24, 20);
+					((bool[]) buf[35])[0] = rslt.wasNull(24);
+					((string[]) buf[36])[0] = rslt.getString(25, 20);
+					((bool[]) buf[37])[0] = rslt.wasNull(25);
+					((string[]) buf[38])[0] = rslt.getString(26, 30);
+					((bool[]) buf[39])[0] = rslt.wasNull(26);
+					((string[]) buf[40])[0] = rslt.getString(27, 20);
+					((bool[]) buf[41])[0] = rslt.wasNull(27);
+					((string[]) buf[42])[0] = rslt.getString(28, 20);
+					((bool[]) buf[43])[0] = rslt.wasNull(28);
+					((string[]) buf[44])[0] = rslt.getString(29, 30);
+					((bool[]) buf[45])[0] = rslt.wasNull(29);
+					((DateTime[]) buf[46])[0] = rslt.getGXDate(30);
+					((bool[]) buf[47])[0] = rslt.wasNull(30);
+					((DateTime[]) buf[48])[0] = rslt.getGXDate(31);
+					((bool[]) buf[49])[0] = rslt.wasNull(31);
+					((string[]) buf[50])[0] = rslt.getVarchar(32);
+					((bool[]) buf[51])[0] = rslt.wasNull(32);
+					((string[]) buf[52])[0] = rslt.getVarchar(33);
+					((bool[]) buf[53])[0] = rslt.wasNull(33);
+					return;
+			}
+		}
+
+		public void setParameters( int cursor ,
+									IFieldSetter stmt ,
+									Object[] parms )
+		{
+			switch ( cursor )
+			{
+					case 0 :
+					short sIdx;
+					sIdx = 0;
+					// The codes of the IN list come first, then parms[0..2], the omission flags
+					// built in conditional_P00232, decide which of parms[3..5] are bound.
+					foreach ( string sCode in GxV_OrgCUseCod )
+					{
+						sIdx = (short)(sIdx+1);
+						stmt.SetParameter(sIdx, sCode);
+					}
+					if ( (short)parms[0] == 0 )
+					{
+						sIdx = (short)(sIdx+1);
+						stmt.SetParameter(sIdx, (string)parms[3]);
+					}
+					if ( (short)parms[1] == 0 )
+					{
+						sIdx = (short)(sIdx+1);
+						stmt.SetParameter(sIdx, (DateTime)parms[4]);
+					}
+					if ( (short)parms[2] == 0 )
+					{
+						sIdx = (short)(sIdx+1);
+						stmt.SetParameter(sIdx, (DateTime)parms[5]);
+					}
+					return;
+			}
+		}
+
+		private GxSimpleCollection<string> GxV_OrgCUseCod ;
+		private static CursorDef[] def;
+		private void cursorDefinitions( )
+		{
+			if ( def == null )
+			{
+			 Object[] prmP00232;
+			 prmP00232 = new Object[] {
+			new Object[] {"@GxV_OrgCUseCod",SqlDbType.NVarChar,20,0} ,
+			new Object[] {"@lV10CActDes",SqlDbType.NVarChar,1200,0} ,
+			new Object[] {"@AV18FechaInicio",SqlDbType.DateTime,8,0} ,
+			new Object[] {"@AV17FechaFin",SqlDbType.DateTime,8,0}
+			};
+			// P00232 has its SQL text filled in at run time by getDynamicStatement.
+			def= new CursorDef[] {
+					new CursorDef("P00232", "scmdbuf",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00232,100, GxCacheFrequency.OFF ,false,false )
+			 };
+			}
+		}
 	}
 
 }

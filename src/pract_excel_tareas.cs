@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.Threading;
 using GeneXus.Application;
 using GeneXus.Cache;
 using GeneXus.Data;
+using GeneXus.Data.NTier;
 using GeneXus.Procedure;
 using GeneXus.Utils;
 using GeneXus.Web.Security;
@@ -643,6 +645,192 @@ namespace GeneXus.Programs {
       private string aP4_Filename ;
       private string aP5_ErrorMessage ;
       private GeneXus.Office.ExcelDocumentI AV16ExcelDocument ;
+   }
+
+   public class pract_excel_tareas__default : DataStoreHelperBase, IDataStoreHelper
+   {
+      protected Object[] conditional_P00272( IGxContext context ,
+                                             string AV10CActDes ,
+                                             DateTime AV19FechaInicio ,
+                                             DateTime AV18FechaFin ,
+                                             string A215CActDes ,
+                                             DateTime A221CActFchIni ,
+                                             DateTime A219CActFchFin ,
+                                             DateTime A224CActFchRepr )
+      {
+         String sWhereString = "";
+         String scmdbuf;
+         short[] GXv_int1 = new short[3];
+         Object[] GXv_Object2 = new Object[2];
+         scmdbuf = "SELECT T1.[FATCLICod], T1.[TrabCod], T1.[TTraCod], T1.[ActReqUseCod] AS ActReqUseCod, T1.[ActSupUseCod] AS ActSupUseCod, T1.[CActFchIni], T1.[CActDes], T1.[CActPrio], T3.[TrabDes], T4.[TTraDes], T1.[CActPorAva], T1.[CActComExt], T1.[CActCod], T5.[UseApeMat] AS ActSupUseApeMat, T5.[UseApePat] AS ActSupUseApePat, T5.[UseNom] AS ActSupUseNom, T6.[UseApeMat] AS ActReqUseApeMat, T6.[UseApePat] AS ActReqUseApePat, T6.[UseNom] AS ActReqUseNom, T2.[FATCLINom], T1.[TareClie], T1.[CActFchRepr], T1.[CActFchFin] FROM ((((([ACMACTI10] T1 LEFT JOIN [FATCLI10] T2 ON T2.[FATCLICod] = T1.[FATCLICod]) LEFT JOIN [ACMTRAB10] T3 ON T3.[TrabCod] = T1.[TrabCod]) LEFT JOIN [ACMTTRA10] T4 ON T4.[TTraCod] = T1.[TTraCod]) INNER JOIN [NMUSU10] T5 ON T5.[UseCod] = T1.[ActSupUseCod]) LEFT JOIN [NMUSU10] T6 ON T6.[UseCod] = T1.[ActReqUseCod])";
+         if ( ! (String.IsNullOrEmpty(StringUtil.RTrim( AV10CActDes))) )
+         {
+            sWhereString = sWhereString + " and (T1.[CActDes] like @lV10CActDes)";
+         }
+         else
+         {
+            GXv_int1[0] = 1;
+         }
+         if ( ! (DateTime.MinValue==AV19FechaInicio) )
+         {
+            sWhereString = sWhereString + " and (T1.[CActFchIni] >= @AV19FechaInicio)";
+         }
+         else
+         {
+            GXv_int1[1] = 1;
+         }
+         if ( ! (DateTime.MinValue==AV18FechaFin) )
+         {
+            sWhereString = sWhereString + " and (( CASE  WHEN (T1.[CActFchRepr] = convert( DATETIME, '17530101', 112 )) THEN T1.[CActFchFin] WHEN T1.[CActFchFin] <= T1.[CActFchRepr] THEN T1.[CActFchRepr] END) <= @AV18FechaFin)";
+         }
+         else
+         {
+            GXv_int1[2] = 1;
+         }
+         // Every clause is optional, so the first one that was appended opens the WHERE.
+         if ( ! String.IsNullOrEmpty(sWhereString) )
+         {
+            scmdbuf = scmdbuf + " WHERE" + sWhereString.Substring(4);
+         }
+         scmdbuf = scmdbuf + " ORDER BY T1.[CActCod]";
+         GXv_Object2[0] = scmdbuf;
+         GXv_Object2[1] = GXv_int1;
+         return GXv_Object2 ;
+      }
+
+      public override Object [] getDynamicStatement( int cursor ,
+                                                     IGxContext context ,
+                                                     Object [] dynConstraints )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                     return conditional_P00272(context, (string)dynConstraints[0] , (DateTime)dynConstraints[1] , (DateTime)dynConstraints[2] , (string)dynConstraints[3] , (DateTime)dynConstraints[4] , (DateTime)dynConstraints[5] , (DateTime)dynConstraints[6] );
+         }
+         return base.getDynamicStatement(cursor, context, dynConstraints);
+      }
+
+      public ICursor[] getCursors( )
+      {
+         cursorDefinitions();
+         return new Cursor[] {
+          new ForEachCursor(def[0])
+         ,new ForEachCursor(def[1])
+       };
+      }
+
+      private static CursorDef[] def;
+      private void cursorDefinitions( )
+      {
+         if ( def == null )
+         {
+            Object[] prmP00273;
+            prmP00273 = new Object[] {
+            new Object[] {"@AV33VAR_CActCod",SqlDbType.NChar,16,0} ,
+            new Object[] {"@AV28ResUseCod",SqlDbType.NVarChar,20,0}
+            };
+            Object[] prmP00272;
+            prmP00272 = new Object[] {
+            new Object[] {"@lV10CActDes",SqlDbType.NVarChar,1200,0} ,
+            new Object[] {"@AV19FechaInicio",SqlDbType.DateTime,8,0} ,
+            new Object[] {"@AV18FechaFin",SqlDbType.DateTime,8,0}
+            };
+            def= new CursorDef[] {
+                new CursorDef("P00272", "scmdbuf", false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00272,100, GxCacheFrequency.OFF ,true,false )
+               ,new CursorDef("P00273", "SELECT [ResUseCod], [CActCod] FROM [ACTRESP10] WHERE [CActCod] = @AV33VAR_CActCod and [ResUseCod] = @AV28ResUseCod ORDER BY [CActCod], [ResUseCod] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00273,1, GxCacheFrequency.OFF ,false,true )
+            };
+         }
+      }
+
+      public void getResults( int cursor ,
+                              IFieldGetter rslt ,
+                              Object[] buf )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  ((string[]) buf[0])[0] = rslt.getVarchar(1);
+                  ((bool[]) buf[1])[0] = rslt.wasNull(1);
+                  ((string[]) buf[2])[0] = rslt.getString(2, 5);
+                  ((bool[]) buf[3])[0] = rslt.wasNull(2);
+                  ((string[]) buf[4])[0] = rslt.getString(3, 5);
+                  ((bool[]) buf[5])[0] = rslt.wasNull(3);
+                  ((string[]) buf[6])[0] = rslt.getVarchar(4);
+                  ((bool[]) buf[7])[0] = rslt.wasNull(4);
+                  ((string[]) buf[8])[0] = rslt.getVarchar(5);
+                  ((DateTime[]) buf[9])[0] = rslt.getGXDate(6);
+                  ((bool[]) buf[10])[0] = rslt.wasNull(6);
+                  ((string[]) buf[11])[0] = rslt.getVarchar(7);
+                  ((bool[]) buf[12])[0] = rslt.wasNull(7);
+                  ((short[]) buf[13])[0] = rslt.getShort(8);
+                  ((bool[]) buf[14])[0] = rslt.wasNull(8);
+                  ((string[]) buf[15])[0] = rslt.getVarchar(9);
+                  ((string[]) buf[16])[0] = rslt.getVarchar(10);
+                  ((short[]) buf[17])[0] = rslt.getShort(11);
+                  ((bool[]) buf[18])[0] = rslt.wasNull(11);
+                  ((string[]) buf[19])[0] = rslt.getVarchar(12);
+                  ((bool[]) buf[20])[0] = rslt.wasNull(12);
+                  ((string[]) buf[21])[0] = rslt.getString(13, 16);
+                  ((string[]) buf[22])[0] = rslt.getString(14, 20);
+                  ((bool[]) buf[23])[0] = rslt.wasNull(14);
+                  ((string[]) buf[24])[0] = rslt.getString(15, 20);
+                  ((bool[]) buf[25])[0] = rslt.wasNull(15);
+                  ((string[]) buf[26])[0] = rslt.getString(16, 30);
+                  ((bool[]) buf[27])[0] = rslt.wasNull(16);
+                  ((string[]) buf[28])[0] = rslt.getString(17, 20);
+                  ((bool[]) buf[29])[0] = rslt.wasNull(17);
+                  ((string[]) buf[30])[0] = rslt.getString(18, 20);
+                  ((bool[]) buf[31])[0] = rslt.wasNull(18);
+                  ((string[]) buf[32])[0] = rslt.getString(19, 30);
+                  ((bool[]) buf[33])[0] = rslt.wasNull(19);
+                  ((string[]) buf[34])[0] = rslt.getVarchar(20);
+                  ((bool[]) buf[35])[0] = rslt.wasNull(20);
+                  ((string[]) buf[36])[0] = rslt.getVarchar(21);
+                  ((bool[]) buf[37])[0] = rslt.wasNull(21);
+                  ((DateTime[]) buf[38])[0] = rslt.getGXDate(22);
+                  ((bool[]) buf[39])[0] = rslt.wasNull(22);
+                  ((DateTime[]) buf[40])[0] = rslt.getGXDate(23);
+                  ((bool[]) buf[41])[0] = rslt.wasNull(23);
+                  return;
+               case 1 :
+                  ((string[]) buf[0])[0] = rslt.getVarchar(1);
+                  ((string[]) buf[1])[0] = rslt.getString(2, 16);
+                  return;
+         }
+      }
+
+      public void setParameters( int cursor ,
+                                 IFieldSetter stmt ,
+                                 Object[] parms )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  short sIdx;
+                  sIdx = 0;
+                  if ( (short)parms[0] == 0 )
+                  {
+                     sIdx = (short)(sIdx+1);
+                     stmt.SetParameter(sIdx, (string)parms[3]);
+                  }
+                  if ( (short)parms[1] == 0 )
+                  {
+                     sIdx = (short)(sIdx+1);
+                     stmt.SetParameter(sIdx, (DateTime)parms[4]);
+                  }
+                  if ( (short)parms[2] == 0 )
+                  {
+                     sIdx = (short)(sIdx+1);
+                     stmt.SetParameter(sIdx, (DateTime)parms[5]);
+                  }
+                  return;
+               case 1 :
+                  stmt.SetParameter(1, (string)parms[0]);
+                  stmt.SetParameter(2, (string)parms[1]);
+                  return;
+         }
+      }
+
    }
 
 }

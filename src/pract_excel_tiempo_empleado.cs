@@ -502,6 +502,15 @@ public class pract_excel_tiempo_empleado : GXProcedure
 
 public class pract_excel_tiempo_empleado__default : DataStoreHelperBase, IDataStoreHelper
 {
+   public ICursor[] getCursors( )
+   {
+      cursorDefinitions();
+      return new Cursor[] {
+       new ForEachCursor(def[0])
+      ,new ForEachCursor(def[1])
+    };
+   }
+
    private static CursorDef[] def;
    protected Object[] conditional_P00292(IGxContext context, string AV12CActDes ,
                                          DateTime AV24FechaInicio ,

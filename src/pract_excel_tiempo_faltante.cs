@@ -1,5 +1,6 @@
 using GeneXus;
 using System;
+using System.Data;
 using System.Threading;
 using GeneXus.Http;
 using GeneXus.Procedure;
@@ -361,6 +362,130 @@ namespace GeneXus.Programs
 		private DateTime[] P002A3_A39ActHorIni ;
 		private string aP3_Filename ;
 		private string aP4_ErrorMessage ;
+	}
+
+	public class pract_excel_tiempo_faltante__default : DataStoreHelperBase, IDataStoreHelper
+	{
+		protected Object[] conditional_P002A2( GeneXus.Application.IGxContext context ,
+											   String AV29ResUseCod ,
+											   String A43OrgCUseCod ,
+											   String AV32USECOD ,
+											   String A44OrgJUseCod )
+		{
+			String sWhereString = "";
+			String scmdbuf;
+			short[] GXv_int1 = new short[2];
+			Object[] GXv_Object2 = new Object[2];
+			scmdbuf = "SELECT [OrgJUseCod], [OrgCUseCod], [OrgCNomC] FROM [ACTORGA10]";
+			scmdbuf = scmdbuf + " WHERE ([OrgJUseCod] = @AV32USECOD)";
+			if ( ! (String.IsNullOrEmpty(StringUtil.RTrim( AV29ResUseCod))) )
+			{
+				sWhereString = sWhereString + " and ([OrgCUseCod] = @AV29ResUseCod)";
+			}
+			else
+			{
+				GXv_int1[1] = 1;
+			}
+			scmdbuf = scmdbuf + sWhereString;
+			scmdbuf = scmdbuf + " ORDER BY [OrgCUseCod]";
+			GXv_Object2[0] = scmdbuf;
+			GXv_Object2[1] = GXv_int1;
+			return GXv_Object2 ;
+		}
+
+		public override Object [] getDynamicStatement( int cursor ,
+													   GeneXus.Application.IGxContext context ,
+													   Object [] dynConstraints )
+		{
+			switch ( cursor )
+			{
+				case 0 :
+					return conditional_P002A2(context, (String)dynConstraints[0] , (String)dynConstraints[1] , (String)dynConstraints[2] , (String)dynConstraints[3] );
+			}
+			return base.getDynamicStatement(cursor, context, dynConstraints);
+		}
+
+		public ICursor[] getCursors( )
+		{
+			cursorDefinitions();
+			return new Cursor[] {
+			   new ForEachCursor(def[0])
+			   ,new ForEachCursor(def[1])
+			}
+		  ;
+		}
+
+		public void getResults( int cursor ,
+								IFieldGetter rslt ,
+								Object[] buf )
+		{
+			switch ( cursor )
+			{
+				case 0 :
+					((string[]) buf[0])[0] = rslt.getVarchar(1);
+					((bool[]) buf[1])[0] = rslt.wasNull(1);
+					((string[]) buf[2])[0] = rslt.getVarchar(2);
+					((string[]) buf[3])[0] = rslt.getVarchar(3);
+					((bool[]) buf[4])[0] = rslt.wasNull(3);
+					return;
+				case 1 :
+					((string[]) buf[0])[0] = rslt.getVarchar(1);
+					((DateTime[]) buf[1])[0] = rslt.getGXDate(2);
+					((int[]) buf[2])[0] = rslt.getInt(3);
+					((DateTime[]) buf[3])[0] = rslt.getGXDateTime(4);
+					((DateTime[]) buf[4])[0] = rslt.getGXDateTime(5);
+					return;
+			}
+		}
+
+		public void setParameters( int cursor ,
+								   IFieldSetter stmt ,
+								   Object[] parms )
+		{
+			switch ( cursor )
+			{
+				case 0 :
+					short sIdx;
+					sIdx = 0;
+					if ( (short)parms[0] == 0 )
+					{
+						sIdx = (short)(sIdx+1);
+						stmt.SetParameter(sIdx, (String)parms[2]);
+					}
+					if ( (short)parms[1] == 0 )
+					{
+						sIdx = (short)(sIdx+1);
+						stmt.SetParameter(sIdx, (String)parms[3]);
+					}
+					return;
+				case 1 :
+					stmt.SetParameter(1, (string)parms[0]);
+					stmt.SetParameter(2, (DateTime)parms[1]);
+					return;
+			}
+		}
+
+		private static CursorDef[] def;
+		private void cursorDefinitions( )
+		{
+			if ( def == null )
+			{
+				 Object[] prmP002A3 ;
+				 prmP002A3 = new Object[] {
+				new Object[] {"@AV8ActUseCod", SqlDbType.NVarChar, 20, 0} ,
+				new Object[] {"@AV15Day", SqlDbType.DateTime, 8, 0}
+				} ;
+				 Object[] prmP002A2 ;
+				 prmP002A2 = new Object[] {
+				new Object[] {"@AV32USECOD", SqlDbType.NVarChar, 20, 0} ,
+				new Object[] {"@AV29ResUseCod", SqlDbType.NVarChar, 20, 0}
+				} ;
+				 def = new CursorDef[] {
+					 new CursorDef("P002A2", "scmdbuf", false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP002A2,100, GxCacheFrequency.OFF ,true,false )
+					,new CursorDef("P002A3", "SELECT [UseCod], [ActFch], [ActNro], [ActHorFin], [ActHorIni] FROM [ACTACTI10] WHERE [UseCod] = @AV8ActUseCod and [ActFch] = @AV15Day ORDER BY [UseCod], [ActFch] ", false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP002A3,100, GxCacheFrequency.OFF ,false,false )
+				};
+			}
+		}
 	}
 
 }
