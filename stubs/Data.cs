@@ -103,20 +103,17 @@ namespace GeneXus.Data.NTier
 
    public class CursorDef
    {
-      internal readonly string Name;
       internal readonly string Statement;
 
       // The other settings tune the real engine's fetching, locking and caching; none of them
       // changes a result here.
       public CursorDef( string name, string statement, bool forUpdate, int errorMask, bool hold, IDataStoreHelper parent, Object[] parameters, int blockSize, int cacheFrequency, bool cacheable, bool hasNested )
       {
-         Name = name;
          Statement = statement;
       }
 
       public CursorDef( string name, string statement, int errorMask, Object[] parameters )
       {
-         Name = name;
          Statement = statement;
       }
    }

@@ -13,12 +13,13 @@ namespace GeneXus.Office
       IXLWorksheet sheet;
       string path;
       internal string DateFormat = "dd/mm/yy";
+      internal string TimeFormat = "";
 
       public short ErrCode { get; private set; }
       public string ErrDescription { get; private set; } = "";
 
       // The file is read when it exists and made anew when it does not; its folder must exist.
-      public short Open( string fileName )
+      public void Open( string fileName )
       {
          try
          {
@@ -35,7 +36,6 @@ namespace GeneXus.Office
          {
             SetError(1, e.Message);
          }
-         return ErrCode;
       }
 
       public void Clear( )
@@ -55,8 +55,6 @@ namespace GeneXus.Office
          DateFormat = "dd" + dateSeparator + "mm" + dateSeparator + (dateDigits == 10 ? "yyyy" : "yy");
          TimeFormat = timeLength == 0 ? "" : dateTimeSeparator + "hh" + timeSeparator + "mm" + (timeLength >= 8 ? timeSeparator + "ss" : "");
       }
-
-      internal string TimeFormat = "";
 
       public void Save( )
       {
