@@ -27,11 +27,7 @@ namespace GeneXus.Start
          string dataSource = ((GxDataStore)context.GetDataStore("Default")).DataSource;
          if ( ! File.Exists(dataSource) )
          {
-            using SqliteConnection connection = new SqliteConnection("Data Source=" + dataSource + ";Pooling=False");
-            connection.Open();
-            using SqliteCommand command = connection.CreateCommand();
-            command.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql"));
-            command.ExecuteNonQuery();
+            CreateDatabase(dataSource);
          }
          context.GetSession().Set("SES_CODIGO_USUARIO", args[0]);
          string[] a = args[2..];
@@ -77,6 +73,16 @@ namespace GeneXus.Start
          Console.WriteLine("Filename: " + filename);
          Console.WriteLine("ErrorMessage: " + message);
          return 0;
+      }
+
+      // Makes the SQLite file with the tables of db/schema.sql.
+      public static void CreateDatabase( string dataSource )
+      {
+         using SqliteConnection connection = new SqliteConnection("Data Source=" + dataSource + ";Pooling=False");
+         connection.Open();
+         using SqliteCommand command = connection.CreateCommand();
+         command.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql"));
+         command.ExecuteNonQuery();
       }
 
       // yyyy-MM-dd; an empty argument is the empty date.

@@ -5,6 +5,7 @@ using System.IO;
 using ClosedXML.Excel;
 using GeneXus.Application;
 using GeneXus.Data.NTier;
+using GeneXus.Start;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
@@ -13,8 +14,7 @@ using Xunit;
 
 namespace GeneXus.Programs.Tests
 {
-   // A new working folder with FORMATOS/ and a database made from db/schema.sql, as the start
-   // lays them.
+   // A new working folder with FORMATOS/ and a database made by the start from db/schema.sql.
    public sealed class Workplace : IDisposable
    {
       public readonly string Folder = Path.Combine(Path.GetTempPath(), "gx-" + Guid.NewGuid().ToString("N"));
@@ -31,14 +31,20 @@ namespace GeneXus.Programs.Tests
          Environment.SetEnvironmentVariable("GX_DATASOURCE", DataSource);
          if ( schema )
          {
-            Exec(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql")));
+            Program.CreateDatabase(DataSource);
          }
+      }
+
+      SqliteConnection Open( )
+      {
+         SqliteConnection connection = new SqliteConnection("Data Source=" + DataSource + ";Pooling=False");
+         connection.Open();
+         return connection;
       }
 
       public void Exec( string sql )
       {
-         using SqliteConnection connection = new SqliteConnection("Data Source=" + DataSource + ";Pooling=False");
-         connection.Open();
+         using SqliteConnection connection = Open();
          using SqliteCommand command = connection.CreateCommand();
          command.CommandText = sql;
          command.ExecuteNonQuery();
@@ -46,8 +52,7 @@ namespace GeneXus.Programs.Tests
 
       public List<object[]> Rows( string sql )
       {
-         using SqliteConnection connection = new SqliteConnection("Data Source=" + DataSource + ";Pooling=False");
-         connection.Open();
+         using SqliteConnection connection = Open();
          using SqliteCommand command = connection.CreateCommand();
          command.CommandText = sql;
          using SqliteDataReader reader = command.ExecuteReader();
