@@ -52,11 +52,11 @@ namespace GeneXus.Programs
 		}
 
 		/// <summary>
-		/// Passes the member field, which is null unless set beforehand, so the Add in the loop
-		/// relies on that field holding a collection.
+		/// Starts from a new empty collection and returns every collaborator under the boss.
 		/// </summary>
 		public GxSimpleCollection<string> executeUdp( string aP0_ActSupUseCod )
 		{
+			aP1_GxV_OrgCUseCod = new GxSimpleCollection<string>() ;
 			execute(aP0_ActSupUseCod, ref aP1_GxV_OrgCUseCod);
 			return GxV_OrgCUseCod ;
 		}

@@ -21,6 +21,7 @@ namespace GeneXus.Programs.Tests
 
          new prc_listartrabajadores(context).execute("C3", ref codes);
          Assert.Equal(new[] { "PREVIO", "C1", "C2", "C3" }, codes);
+         Assert.Equal(new[] { "C1", "C2", "C3" }, new prc_listartrabajadores(context).executeUdp("JEFE"));
          context.CloseConnections();
       }
 
