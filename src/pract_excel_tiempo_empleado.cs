@@ -280,9 +280,9 @@ public class pract_excel_tiempo_empleado : GXProcedure
          AV39VAR1_MINU = (int)(DateTimeUtil.Hour( A40ActHorFin)*60+DateTimeUtil.Minute( A40ActHorFin));
          AV40VAR2_MINU = (int)(DateTimeUtil.Hour( A39ActHorIni)*60+DateTimeUtil.Minute( A39ActHorIni));
          AV39VAR1_MINU = (int)(AV39VAR1_MINU-AV40VAR2_MINU);
-         // The running total is a short and is reset for each task in S111. It feeds the total row
-         // written by S121.
-         AV33TOTAL_TIEMPO_DIA = (short)(AV33TOTAL_TIEMPO_DIA+AV39VAR1_MINU);
+         // The running total is reset for each task in S111. It feeds the total row written by
+         // S121.
+         AV33TOTAL_TIEMPO_DIA = (int)(AV33TOTAL_TIEMPO_DIA+AV39VAR1_MINU);
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+1, 1, 1).Text = A183ActUseNomC;
          GXt_dtime1 = DateTimeUtil.ResetTime( A38ActFch ) ;
          // The date format is set before each Date assignment so the activity date shows as a date
@@ -418,7 +418,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
       context.Gx_err = 0;
    }
 
-   private short AV33TOTAL_TIEMPO_DIA ;
+   private int AV33TOTAL_TIEMPO_DIA ;
    private int AV30Random ;
    private int AV14CellRow ;
    private int AV26FirstColumn ;

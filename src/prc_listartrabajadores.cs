@@ -70,10 +70,10 @@ namespace GeneXus.Programs
 			objprc_listartrabajadores.GxV_OrgCUseCod = aP1_GxV_OrgCUseCod ;
 			objprc_listartrabajadores.context.SetSubmitInitialConfig(context);
 			objprc_listartrabajadores.initialize();
-			// The copy runs on a pool thread; the caller returns at once and its collection is
-			// filled later, if at all.
+			// The copy runs on a pool thread; the caller returns at once and keeps its collection,
+			// which the copy fills later, if at all.
 			ThreadPool.QueueUserWorkItem( PropagateCulture(new WaitCallback( executePrivateCatch )),objprc_listartrabajadores);
-			aP1_GxV_OrgCUseCod=GxV_OrgCUseCod;
+			aP1_GxV_OrgCUseCod=objprc_listartrabajadores.GxV_OrgCUseCod;
 		}
 
 		private void executePrivateCatch( object stateInfo )
