@@ -53,7 +53,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(0) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -78,7 +78,7 @@ namespace GeneXus.Programs
 		public override void initialize( )
 		{
 			A10AActID = "";
-			A240AActFch = (DateTime)(DateTime.MinValue);
+			A240AActFch = DateTime.MinValue;
 			A241AActUsu = "";
 			A242AActUsuNom = "";
 			A243AActPgmNom = "";

@@ -133,7 +133,7 @@ namespace GeneXus.Programs
 			AV25Random = (int)(NumberUtil.Random( )*10000);
 			// The random number ranges from 0 to 9999 and becomes part of the file name under
 			// FORMATOS, for example "FORMATOS/PRSEG_EXCEL_ACTIVIDADES-4821.xlsx".
-			AV19Filename = "FORMATOS/PRSEG_EXCEL_ACTIVIDADES-"+StringUtil.Trim( StringUtil.Str( (decimal)(AV25Random), 8, 0))+".xlsx";
+			AV19Filename = "FORMATOS/PRSEG_EXCEL_ACTIVIDADES-"+StringUtil.Trim( StringUtil.Str( AV25Random, 8, 0))+".xlsx";
 			// The supervisor code comes from the web session, not from a parameter, so this
 			// procedure needs a session in which the user is logged in.
 			AV8ActSupUseCod = AV33WEBSESSION.Get("SES_CODIGO_USUARIO");
@@ -368,7 +368,7 @@ namespace GeneXus.Programs
 				// The header is on row 1, so the first data row is row 2. The row counter moves
 				// forward only inside the loop, so an empty result leaves a file with just the
 				// header.
-				AV12CellRow = (int)(AV12CellRow+1);
+				AV12CellRow = AV12CellRow+1;
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn, 1, 1).Text = A1CActCod;
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+1, 1, 1).Text = A215CActDes;
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+2, 1, 1).Text = A639TareClieNom;
@@ -402,8 +402,8 @@ namespace GeneXus.Programs
 				// Minutes spent are computed from hour and minute only, so seconds are ignored.
 				// For example, 09:15 to 10:40 gives 555 and 640, so 640 - 555 = 85. When the end
 				// time is earlier in the day than the start time, the result is negative.
-				AV31VAR1_MINU = (int)((DateTimeUtil.Hour( A40ActHorFin) * 60) + DateTimeUtil.Minute( A40ActHorFin));
-				AV32VAR2_MINU = (int)((DateTimeUtil.Hour( A39ActHorIni) * 60) + DateTimeUtil.Minute( A39ActHorIni));
+				AV31VAR1_MINU = (DateTimeUtil.Hour( A40ActHorFin) * 60) + DateTimeUtil.Minute( A40ActHorFin);
+				AV32VAR2_MINU = (DateTimeUtil.Hour( A39ActHorIni) * 60) + DateTimeUtil.Minute( A39ActHorIni);
 				AV31VAR1_MINU = AV31VAR1_MINU - AV32VAR2_MINU;
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+17, 1, 1).Number = AV31VAR1_MINU;
 				pr_default.readNext(0);
@@ -475,7 +475,7 @@ namespace GeneXus.Programs
 			lV10CActDes = "";
 			A37ActUseCod = "";
 			A215CActDes = "";
-			A38ActFch = (DateTime)(DateTime.MinValue);
+			A38ActFch = DateTime.MinValue;
 			P00232_A5ActReqUseCod = new string[] {""} ;
 			P00232_n5ActReqUseCod = new bool[] {false} ;
 			P00232_A6ActSupUseCod = new string[] {""} ;
@@ -539,11 +539,11 @@ namespace GeneXus.Programs
 			A36TActCod_ST = "";
 			A651TrabDes = "";
 			A658TTraDes = "";
-			A221CActFchIni = (DateTime)(DateTime.MinValue);
+			A221CActFchIni = DateTime.MinValue;
 			A578TActDes_ST = "";
 			A162ActDes = "";
-			A40ActHorFin = (DateTime)(DateTime.MinValue);
-			A39ActHorIni = (DateTime)(DateTime.MinValue);
+			A40ActHorFin = DateTime.MinValue;
+			A39ActHorIni = DateTime.MinValue;
 			A180ActUseApeMat = "";
 			A181ActUseApePat = "";
 			A182ActUseNom = "";
@@ -554,18 +554,18 @@ namespace GeneXus.Programs
 			A173ActReqUseApeMat = "";
 			A172ActReqUseApePat = "";
 			A171ActReqUseNom = "";
-			A224CActFchRepr = (DateTime)(DateTime.MinValue);
-			A219CActFchFin = (DateTime)(DateTime.MinValue);
+			A224CActFchRepr = DateTime.MinValue;
+			A219CActFchFin = DateTime.MinValue;
 			A311FATCLINom = "";
 			A638TareClie = "";
 			A233CActResponsables = "";
 			GXt_char1 = "";
 			A183ActUseNomC = "";
-			A223CActFchLim = (DateTime)(DateTime.MinValue);
+			A223CActFchLim = DateTime.MinValue;
 			A639TareClieNom = "";
 			A170ActReqFullName = "";
 			A176ActSupFullName = "";
-			GXt_dtime2 = (DateTime)(DateTime.MinValue);
+			GXt_dtime2 = DateTime.MinValue;
 			// Each one-element array receives one column of the current row. Their order here must
 			// match the cursor's column order, or values land in the wrong fields.
 			pr_default = new DataStoreProvider(context, new GeneXus.Programs.pract_excel_actividades__default(),

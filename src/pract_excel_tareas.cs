@@ -132,7 +132,7 @@ namespace GeneXus.Programs {
          AV27Random = (int)(NumberUtil.Random( )*10000);
          // Example: a random value of 42 gives "FORMATOS/PRSEG_EXCEL_TAREAS-42.xlsx". Trim removes
          // the padding that Str adds up to 8 characters.
-         AV20Filename = "FORMATOS/PRSEG_EXCEL_TAREAS-" + StringUtil.Trim( StringUtil.Str( (decimal)(AV27Random), 8, 0)) + ".xlsx";
+         AV20Filename = "FORMATOS/PRSEG_EXCEL_TAREAS-" + StringUtil.Trim( StringUtil.Str( AV27Random, 8, 0)) + ".xlsx";
          // Any failure here is not thrown. It is left in ErrCode and checked right after by S111.
          AV16ExcelDocument.Open(AV20Filename);
          S111 ();
@@ -319,7 +319,7 @@ namespace GeneXus.Programs {
             // sheet.
             if ( AV13CodError == 0 )
             {
-               AV12CellRow = (int)(AV12CellRow+1);
+               AV12CellRow = AV12CellRow+1;
                // The priority is kept as a short and then turned into its domain description for
                // the sheet, instead of being written as a raw number.
                AV34VAR_CActPrio = A232CActPrio;
@@ -341,11 +341,11 @@ namespace GeneXus.Programs {
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+7, 1, 1).Date = GXt_dtime2;
                // Progress is written as a number rather than text, so the spreadsheet can sort or
                // sum it.
-               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+8, 1, 1).Number = (double)(A231CActPorAva);
+               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+8, 1, 1).Number = A231CActPorAva;
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+9, 1, 1).Text = A170ActReqFullName;
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+10, 1, 1).Text = A176ActSupFullName;
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+11, 1, 1).Text = A233CActResponsables;
-               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+12, 1, 1).Text = gxdomaincactprio.getDescription(context,(short)AV34VAR_CActPrio);
+               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+12, 1, 1).Text = gxdomaincactprio.getDescription(context,AV34VAR_CActPrio);
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+13, 1, 1).Text = A216CActComExt;
             }
             pr_default.readNext(0);
@@ -433,9 +433,9 @@ namespace GeneXus.Programs {
          scmdbuf = "";
          lV10CActDes = "";
          A215CActDes = "";
-         A221CActFchIni = (DateTime)(DateTime.MinValue);
-         A219CActFchFin = (DateTime)(DateTime.MinValue);
-         A224CActFchRepr = (DateTime)(DateTime.MinValue);
+         A221CActFchIni = DateTime.MinValue;
+         A219CActFchFin = DateTime.MinValue;
+         A224CActFchRepr = DateTime.MinValue;
          P00272_A2FATCLICod = new string[] {""} ;
          P00272_n2FATCLICod = new bool[] {false} ;
          P00272_A4TrabCod = new string[] {""} ;
@@ -495,14 +495,14 @@ namespace GeneXus.Programs {
          A171ActReqUseNom = "";
          A311FATCLINom = "";
          A638TareClie = "";
-         A223CActFchLim = (DateTime)(DateTime.MinValue);
+         A223CActFchLim = DateTime.MinValue;
          A639TareClieNom = "";
          A233CActResponsables = "";
          GXt_char1 = "";
          A170ActReqFullName = "";
          A176ActSupFullName = "";
          AV33VAR_CActCod = "";
-         GXt_dtime2 = (DateTime)(DateTime.MinValue);
+         GXt_dtime2 = DateTime.MinValue;
          P00273_A7ResUseCod = new string[] {""} ;
          P00273_A1CActCod = new string[] {""} ;
          A7ResUseCod = "";

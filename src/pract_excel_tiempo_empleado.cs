@@ -110,7 +110,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
       // NumberUtil.Random is scaled to 0..9999 for the file name. Example: 4821 gives
       // "FORMATOS/PRSEG_EXCEL_TIEMPO_EMPLEADO-4821.xlsx".
       AV30Random = (int)(NumberUtil.Random( )*10000);
-      AV25Filename = "FORMATOS/PRSEG_EXCEL_TIEMPO_EMPLEADO-" + StringUtil.Trim( StringUtil.Str( (decimal)(AV30Random), 8, 0)) + ".xlsx";
+      AV25Filename = "FORMATOS/PRSEG_EXCEL_TIEMPO_EMPLEADO-" + StringUtil.Trim( StringUtil.Str( AV30Random, 8, 0)) + ".xlsx";
       // The signed-in supervisor's code comes from the web session, and only tasks assigned to
       // that code are listed.
       AV9ActSupUseCod = AV41WEBSESSION.Get("SES_CODIGO_USUARIO");
@@ -179,14 +179,14 @@ public class pract_excel_tiempo_empleado : GXProcedure
          }
          else
          {
-            A223CActFchLim = (DateTime)(DateTime.MinValue);
+            A223CActFchLim = DateTime.MinValue;
          }
          // The task code is copied to a variable because S111 binds it as the parameter of its own
          // cursor.
          AV38VAR_CActCod = A1CActCod;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn, 1, 1).Bold = 1;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn, 1, 1).Text = "TAREA: " + A215CActDes;
-         AV14CellRow = (int)(AV14CellRow+1);
+         AV14CellRow = AV14CellRow+1;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+1, 1, 1).Bold = 1;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+1, 1, 1).Text = "COLABORADOR";
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+2, 1, 1).Bold = 1;
@@ -201,7 +201,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+6, 1, 1).Text = "HORA FIN";
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+7, 1, 1).Bold = 1;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+7, 1, 1).Text = "MINUTOS EMPLEADOS";
-         AV14CellRow = (int)(AV14CellRow+1);
+         AV14CellRow = AV14CellRow+1;
          // S111 must run before S121. It writes the activity rows, leaves AV14CellRow on the row
          // after them, and fills the total that S121 prints.
          S111 ();
@@ -220,7 +220,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
             cleanup();
             return  ;
          }
-         AV14CellRow = (int)(AV14CellRow+1);
+         AV14CellRow = AV14CellRow+1;
          pr_default.readNext(0);
       }
       pr_default.close(0);
@@ -277,17 +277,17 @@ public class pract_excel_tiempo_empleado : GXProcedure
          A183ActUseNomC = StringUtil.Trim( A37ActUseCod) + " - " + StringUtil.Trim( A182ActUseNom) + " " + StringUtil.Trim( A181ActUseApePat) + " " + StringUtil.Trim( A180ActUseApeMat);
          // Minutes are computed from the hour and minute only, and seconds are dropped. Example:
          // start 09:15 and end 10:45 give 645 - 555 = 90.
-         AV39VAR1_MINU = (int)(DateTimeUtil.Hour( A40ActHorFin)*60+DateTimeUtil.Minute( A40ActHorFin));
-         AV40VAR2_MINU = (int)(DateTimeUtil.Hour( A39ActHorIni)*60+DateTimeUtil.Minute( A39ActHorIni));
-         AV39VAR1_MINU = (int)(AV39VAR1_MINU-AV40VAR2_MINU);
+         AV39VAR1_MINU = DateTimeUtil.Hour( A40ActHorFin)*60+DateTimeUtil.Minute( A40ActHorFin);
+         AV40VAR2_MINU = DateTimeUtil.Hour( A39ActHorIni)*60+DateTimeUtil.Minute( A39ActHorIni);
+         AV39VAR1_MINU = AV39VAR1_MINU-AV40VAR2_MINU;
          // The running total is reset for each task in S111. It feeds the total row written by
          // S121.
-         AV33TOTAL_TIEMPO_DIA = (int)(AV33TOTAL_TIEMPO_DIA+AV39VAR1_MINU);
+         AV33TOTAL_TIEMPO_DIA = AV33TOTAL_TIEMPO_DIA+AV39VAR1_MINU;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+1, 1, 1).Text = A183ActUseNomC;
          GXt_dtime1 = DateTimeUtil.ResetTime( A38ActFch ) ;
          // The date format is set before each Date assignment so the activity date shows as a date
          // only. ResetTime removes the time of day from the value.
-         AV21ExcelDocument.SetDateFormat(context, (short)(8), (short)(5), (short)(0), (short)(3), "/", ":", " ");
+         AV21ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+2, 1, 1).Date = GXt_dtime1;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+3, 1, 1).Text = A578TActDes_ST;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+4, 1, 1).Text = A162ActDes;
@@ -296,7 +296,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+5, 1, 1).Text = StringUtil.Trim( context.localUtil.TToC( A39ActHorIni, 0, 5, 0, 3, "/", ":", " "));
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+6, 1, 1).Text = StringUtil.Trim( context.localUtil.TToC( A40ActHorFin, 0, 5, 0, 3, "/", ":", " "));
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+7, 1, 1).Number = AV39VAR1_MINU;
-         AV14CellRow = (int)(AV14CellRow+1);
+         AV14CellRow = AV14CellRow+1;
          pr_default.readNext(1);
       }
       pr_default.close(1);
@@ -354,9 +354,9 @@ public class pract_excel_tiempo_empleado : GXProcedure
       scmdbuf = "";
       lV12CActDes = "";
       A215CActDes = "";
-      A221CActFchIni = (DateTime)(DateTime.MinValue);
-      A219CActFchFin = (DateTime)(DateTime.MinValue);
-      A224CActFchRepr = (DateTime)(DateTime.MinValue);
+      A221CActFchIni = DateTime.MinValue;
+      A219CActFchFin = DateTime.MinValue;
+      A224CActFchRepr = DateTime.MinValue;
       A6ActSupUseCod = "";
       P00292_A6ActSupUseCod = new string[] {""} ;
       P00292_A221CActFchIni = new DateTime[] {DateTime.MinValue} ;
@@ -369,7 +369,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
       P00292_A219CActFchFin = new DateTime[] {DateTime.MinValue} ;
       P00292_n219CActFchFin = new bool[] {false} ;
       A1CActCod = "";
-      A223CActFchLim = (DateTime)(DateTime.MinValue);
+      A223CActFchLim = DateTime.MinValue;
       AV38VAR_CActCod = "";
       AV8ActUseNomC = "";
       P00293_A35TrabCod_ST = new string[] {""} ;
@@ -391,9 +391,9 @@ public class pract_excel_tiempo_empleado : GXProcedure
       P00293_A33ActNro = new int[1] ;
       A35TrabCod_ST = "";
       A36TActCod_ST = "";
-      A40ActHorFin = (DateTime)(DateTime.MinValue);
-      A39ActHorIni = (DateTime)(DateTime.MinValue);
-      A38ActFch = (DateTime)(DateTime.MinValue);
+      A40ActHorFin = DateTime.MinValue;
+      A39ActHorIni = DateTime.MinValue;
+      A38ActFch = DateTime.MinValue;
       A578TActDes_ST = "";
       A162ActDes = "";
       A180ActUseApeMat = "";
@@ -401,7 +401,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
       A182ActUseNom = "";
       A37ActUseCod = "";
       A183ActUseNomC = "";
-      GXt_dtime1 = (DateTime)(DateTime.MinValue);
+      GXt_dtime1 = DateTime.MinValue;
       // The buffer arrays must match the order in which getResults fills them for each cursor.
       // Index 0 is P00292 and index 1 is P00293.
       pr_default = new DataStoreProvider(context, new pract_excel_tiempo_empleado__default(),

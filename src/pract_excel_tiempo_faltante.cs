@@ -108,7 +108,7 @@ namespace GeneXus.Programs
 			// The random suffix ranges from 0 to 9999, so two concurrent runs can pick the same
 			// file name.
 			AV28Random = (int)(NumberUtil.Random( )*10000);
-			AV23Filename = "FORMATOS/PRSEG_EXCEL_TIEMPO_FALTANTE-" + StringUtil.Trim( StringUtil.Str( (decimal)(AV28Random), 8, 0)) + ".xlsx";
+			AV23Filename = "FORMATOS/PRSEG_EXCEL_TIEMPO_FALTANTE-" + StringUtil.Trim( StringUtil.Str( AV28Random, 8, 0)) + ".xlsx";
 			AV19ExcelDocument.Open(AV23Filename);
 			/* Execute user subroutine: S121 */
 			S121 ();
@@ -152,7 +152,7 @@ namespace GeneXus.Programs
 				AV8ActUseCod = A43OrgCUseCod;
 				// Incremented before writing, so the first employee lands on row 4, below the
 				// title, header and date rows.
-				AV12CellRow = (int)(AV12CellRow+1);
+				AV12CellRow = AV12CellRow+1;
 				AV19ExcelDocument.get_Cells(AV12CellRow, AV24FirstColumn, 1, 1).Text = A383OrgCNomC;
 				/* Execute user subroutine: S111 */
 				S111 ();
@@ -185,7 +185,7 @@ namespace GeneXus.Programs
 		{
 			AV16DIA = (short)(DateTimeUtil.Dow(Gx_date));
 			AV15Day = AV22FechaInicio;
-			AV13Columna = (int)(AV24FirstColumn+1);
+			AV13Columna = AV24FirstColumn+1;
 			// Times are dropped so a start or end carrying a time still includes the last calendar
 			// day; a start after the end gives no columns.
 			while ( ( DateTimeUtil.ResetTime ( AV15Day ) <= DateTimeUtil.ResetTime ( AV21FechaFin ) ) )
@@ -207,9 +207,9 @@ namespace GeneXus.Programs
 						A39ActHorIni = P002A3_A39ActHorIni[0];
 						// Minutes since midnight for each end and start, so 09:15 to 12:45 counts
 						// 765 - 555 = 210 minutes.
-						AV36VAR1_MINU = (int)(DateTimeUtil.Hour(A40ActHorFin)*60+DateTimeUtil.Minute(A40ActHorFin));
-						AV37VAR2_MINU = (int)(DateTimeUtil.Hour(A39ActHorIni)*60+DateTimeUtil.Minute(A39ActHorIni));
-						AV36VAR1_MINU = (int)(AV36VAR1_MINU-AV37VAR2_MINU);
+						AV36VAR1_MINU = DateTimeUtil.Hour(A40ActHorFin)*60+DateTimeUtil.Minute(A40ActHorFin);
+						AV37VAR2_MINU = DateTimeUtil.Hour(A39ActHorIni)*60+DateTimeUtil.Minute(A39ActHorIni);
+						AV36VAR1_MINU = AV36VAR1_MINU-AV37VAR2_MINU;
 						// The total is a short, so sums beyond 32767 minutes would wrap.
 						AV31TOTAL_TIEMPO_DIA = (short)(AV31TOTAL_TIEMPO_DIA+AV36VAR1_MINU);
 						pr_default.readNext(1);
@@ -236,7 +236,7 @@ namespace GeneXus.Programs
 						AV31TOTAL_TIEMPO_DIA = (short)(480-AV31TOTAL_TIEMPO_DIA);
 					}
 					AV19ExcelDocument.get_Cells(AV12CellRow, AV13Columna, 1, 1).Number = AV31TOTAL_TIEMPO_DIA;
-					AV13Columna = (int)(AV13Columna+1);
+					AV13Columna = AV13Columna+1;
 				}
 				AV15Day = DateTimeUtil.DAdd( AV15Day, (1));
 			}
@@ -296,9 +296,9 @@ namespace GeneXus.Programs
 			P002A3_A39ActHorIni = new DateTime[] {DateTime.MinValue} ;
 			A37ActUseCod = "";
 			A38ActFch = DateTime.MinValue;
-			A40ActHorFin = (DateTime)(DateTime.MinValue);
-			A39ActHorIni = (DateTime)(DateTime.MinValue);
-			GXt_dtime1 = (DateTime)(DateTime.MinValue);
+			A40ActHorFin = DateTime.MinValue;
+			A39ActHorIni = DateTime.MinValue;
+			GXt_dtime1 = DateTime.MinValue;
 			pr_default = new DataStoreProvider(context, new pract_excel_tiempo_faltante__default(),
 			   new Object[][] {
 				   new Object[] {

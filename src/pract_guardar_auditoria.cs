@@ -87,7 +87,7 @@ namespace GeneXus.Programs
 
 		void executePrivate( )
 		{
-		   args = new Object[] {(string)AV2AActUsu, (string)AV3AActUsuNom, (string)AV4AActPgmNom, (string)AV5AActPgmDes, (string)AV6AActDes };
+		   args = new Object[] {AV2AActUsu, AV3AActUsuNom, AV4AActPgmNom, AV5AActPgmDes, AV6AActDes };
 		   // Resolved by class name at run time, so a rename of the target program or of its
 		   // execute signature shows up only when this line runs.
 		   GeneXus.Metadata.ClassLoader.Execute("apract_guardar_auditoria","GeneXus.Programs","apract_guardar_auditoria", new Object[] {context}, "execute", args);

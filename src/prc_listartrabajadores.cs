@@ -23,8 +23,8 @@ namespace GeneXus.Programs
 		{
 			context = new GxContext();
 			DataStoreUtil.LoadDataStores( context);
-			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
-			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			dsAFPrivado = context.GetDataStore("AFPrivado");
+			dsDefault = context.GetDataStore("Default");
 			IsMain = true;
 			context.SetDefaultTheme("TemaAdminLTE");
 		}
@@ -33,8 +33,8 @@ namespace GeneXus.Programs
 		{
 			this.context = context;
 			IsMain = false;
-			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
-			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			dsAFPrivado = context.GetDataStore("AFPrivado");
+			dsDefault = context.GetDataStore("Default");
 		}
 
 		public void release( )
@@ -110,7 +110,7 @@ namespace GeneXus.Programs
 				A43OrgCUseCod = P00242_A43OrgCUseCod[0] ;
 				// Codes are appended, never cleared, so the caller's collection keeps any items it
 				// already held.
-				GxV_OrgCUseCod.Add((string)(A43OrgCUseCod), 0);
+				GxV_OrgCUseCod.Add(A43OrgCUseCod, 0);
 				// The nested instance shares this context, so it is not main and its cleanup
 				// leaves the connections open; only the outermost instance closes them.
 				new prc_listartrabajadores(context ).execute( A43OrgCUseCod, ref  GxV_OrgCUseCod) ;

@@ -91,7 +91,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(0) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -120,7 +120,7 @@ namespace GeneXus.Programs
 			A8ArcID = "";
 			A196ArcNom = "";
 			A197ArcTip = "";
-			A195ArcFch = (DateTime)(DateTime.MinValue);
+			A195ArcFch = DateTime.MinValue;
 			Gx_emsg = "";
 			pr_default = new DataStoreProvider(context, new prc_seg_guarda_file__default(),
 			   new Object[][] {
