@@ -319,9 +319,7 @@ namespace GeneXus.Programs
 				A658TTraDes = P00232_A658TTraDes[0];
 				// The responsible list is fetched with a separate call for every row, keyed by the
 				// activity code.
-				GXt_char1 = A233CActResponsables;
-				new pract_responsables(context ).execute(  A1CActCod, out  GXt_char1) ;
-				A233CActResponsables = GXt_char1;
+				new pract_responsables(context ).execute(  A1CActCod, out  A233CActResponsables) ;
 				// Shown as "code - name paternal maternal", each part trimmed. For example, "U01 -
 				// Ana Ruiz Paz". Parts that are empty still leave their separating spaces.
 				A183ActUseNomC = StringUtil.Trim( A37ActUseCod) + " - " + StringUtil.Trim( A182ActUseNom) + " " + StringUtil.Trim( A181ActUseApePat) + " " + StringUtil.Trim( A180ActUseApeMat);
@@ -376,12 +374,10 @@ namespace GeneXus.Programs
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+4, 1, 1).Text = A658TTraDes;
 				// The time part is dropped, so the cell shows the date only. The date format is
 				// set again before every date cell that is written.
-				GXt_dtime2 = DateTimeUtil.ResetTime(A221CActFchIni);
 				AV15ExcelDocument.SetDateFormat( context, 8, 5, 0, 3, "/", ":", " ");
-				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+5, 1, 1).Date = GXt_dtime2;
-				GXt_dtime2 = DateTimeUtil.ResetTime(A223CActFchLim);
+				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+5, 1, 1).Date = DateTimeUtil.ResetTime(A221CActFchIni);
 				AV15ExcelDocument.SetDateFormat( context, 8, 5, 0, 3, "/", ":", " ");
-				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+6, 1, 1).Date = GXt_dtime2;
+				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+6, 1, 1).Date = DateTimeUtil.ResetTime(A223CActFchLim);
 				// The progress percentage is written as a number, not as text.
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+7, 1, 1).Number = A231CActPorAva;
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+8, 1, 1).Text = A170ActReqFullName;
@@ -390,9 +386,8 @@ namespace GeneXus.Programs
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+11, 1, 1).Text = A183ActUseNomC;
 				// Only the column naming who did the activity is bold in the data rows.
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+11, 1, 1).Bold = 1;
-				GXt_dtime2 = DateTimeUtil.ResetTime(A38ActFch);
 				AV15ExcelDocument.SetDateFormat( context, 8, 5, 0, 3, "/", ":", " ");
-				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+12, 1, 1).Date = GXt_dtime2;
+				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+12, 1, 1).Date = DateTimeUtil.ResetTime(A38ActFch);
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+13, 1, 1).Text = A578TActDes_ST;
 				AV15ExcelDocument.get_Cells(AV12CellRow, AV20FirstColumn+14, 1, 1).Text = A162ActDes;
 				// Start and end times are written as trimmed text, not as Excel times, so the
@@ -559,13 +554,11 @@ namespace GeneXus.Programs
 			A311FATCLINom = "";
 			A638TareClie = "";
 			A233CActResponsables = "";
-			GXt_char1 = "";
 			A183ActUseNomC = "";
 			A223CActFchLim = DateTime.MinValue;
 			A639TareClieNom = "";
 			A170ActReqFullName = "";
 			A176ActSupFullName = "";
-			GXt_dtime2 = DateTime.MinValue;
 			// Each one-element array receives one column of the current row. Their order here must
 			// match the cursor's column order, or values land in the wrong fields.
 			pr_default = new DataStoreProvider(context, new GeneXus.Programs.pract_excel_actividades__default(),
@@ -607,10 +600,8 @@ namespace GeneXus.Programs
 		private string A173ActReqUseApeMat ;
 		private string A172ActReqUseApePat ;
 		private string A171ActReqUseNom ;
-		private string GXt_char1 ;
 		private DateTime A40ActHorFin ;
 		private DateTime A39ActHorIni ;
-		private DateTime GXt_dtime2 ;
 		private DateTime AV18FechaInicio ;
 		private DateTime AV17FechaFin ;
 		private DateTime A38ActFch ;

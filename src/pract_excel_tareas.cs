@@ -291,11 +291,9 @@ namespace GeneXus.Programs {
             {
                A639TareClieNom = "";
             }
-            GXt_char1 = A233CActResponsables;
             // Fetches the list of responsible people for this task as one string, through a
             // separate procedure that shares this context.
-            new pract_responsables(context ).execute( A1CActCod, out  GXt_char1) ;
-            A233CActResponsables = GXt_char1;
+            new pract_responsables(context ).execute( A1CActCod, out  A233CActResponsables) ;
             // The full name is first name, two spaces, paternal surname, one space, maternal
             // surname, each part trimmed. A missing part still leaves its separator in place, so
             // blank parts produce extra spaces.
@@ -330,15 +328,12 @@ namespace GeneXus.Programs {
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+4, 1, 1).Text = A658TTraDes;
                // Only the date part is written to these cells, because the time of day is reset
                // first. The date format is set again before each date cell is written.
-               GXt_dtime2 = DateTimeUtil.ResetTime( A221CActFchIni ) ;
                AV16ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
-               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+5, 1, 1).Date = GXt_dtime2;
-               GXt_dtime2 = DateTimeUtil.ResetTime( A219CActFchFin ) ;
+               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+5, 1, 1).Date = DateTimeUtil.ResetTime( A221CActFchIni );
                AV16ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
-               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+6, 1, 1).Date = GXt_dtime2;
-               GXt_dtime2 = DateTimeUtil.ResetTime( A224CActFchRepr ) ;
+               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+6, 1, 1).Date = DateTimeUtil.ResetTime( A219CActFchFin );
                AV16ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
-               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+7, 1, 1).Date = GXt_dtime2;
+               AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+7, 1, 1).Date = DateTimeUtil.ResetTime( A224CActFchRepr );
                // Progress is written as a number rather than text, so the spreadsheet can sort or
                // sum it.
                AV16ExcelDocument.get_Cells(AV12CellRow, AV21FirstColumn+8, 1, 1).Number = A231CActPorAva;
@@ -498,11 +493,9 @@ namespace GeneXus.Programs {
          A223CActFchLim = DateTime.MinValue;
          A639TareClieNom = "";
          A233CActResponsables = "";
-         GXt_char1 = "";
          A170ActReqFullName = "";
          A176ActSupFullName = "";
          AV33VAR_CActCod = "";
-         GXt_dtime2 = DateTime.MinValue;
          P00273_A7ResUseCod = new string[] {""} ;
          P00273_A1CActCod = new string[] {""} ;
          A7ResUseCod = "";
@@ -544,9 +537,7 @@ namespace GeneXus.Programs {
       private string A173ActReqUseApeMat ;
       private string A172ActReqUseApePat ;
       private string A171ActReqUseNom ;
-      private string GXt_char1 ;
       private string AV33VAR_CActCod ;
-      private DateTime GXt_dtime2 ;
       private DateTime AV19FechaInicio ;
       private DateTime AV18FechaFin ;
       private DateTime A221CActFchIni ;

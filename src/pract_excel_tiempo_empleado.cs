@@ -284,11 +284,10 @@ public class pract_excel_tiempo_empleado : GXProcedure
          // S121.
          AV33TOTAL_TIEMPO_DIA = AV33TOTAL_TIEMPO_DIA+AV39VAR1_MINU;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+1, 1, 1).Text = A183ActUseNomC;
-         GXt_dtime1 = DateTimeUtil.ResetTime( A38ActFch ) ;
          // The date format is set before each Date assignment so the activity date shows as a date
          // only. ResetTime removes the time of day from the value.
          AV21ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
-         AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+2, 1, 1).Date = GXt_dtime1;
+         AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+2, 1, 1).Date = DateTimeUtil.ResetTime( A38ActFch );
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+3, 1, 1).Text = A578TActDes_ST;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+4, 1, 1).Text = A162ActDes;
          // The start and end times are written as trimmed text, not as date cells. The minutes
@@ -401,7 +400,6 @@ public class pract_excel_tiempo_empleado : GXProcedure
       A182ActUseNom = "";
       A37ActUseCod = "";
       A183ActUseNomC = "";
-      GXt_dtime1 = DateTime.MinValue;
       // The buffer arrays must match the order in which getResults fills them for each cursor.
       // Index 0 is P00292 and index 1 is P00293.
       pr_default = new DataStoreProvider(context, new pract_excel_tiempo_empleado__default(),
@@ -435,7 +433,6 @@ public class pract_excel_tiempo_empleado : GXProcedure
    private string A182ActUseNom ;
    private DateTime A40ActHorFin ;
    private DateTime A39ActHorIni ;
-   private DateTime GXt_dtime1 ;
    private DateTime AV24FechaInicio ;
    private DateTime AV23FechaFin ;
    private DateTime A221CActFchIni ;

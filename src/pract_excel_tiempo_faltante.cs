@@ -221,9 +221,8 @@ namespace GeneXus.Programs
 					{
 						AV19ExcelDocument.get_Cells(2, AV13Columna, 1, 1).Text = StringUtil.Upper( DateTimeUtil.CDow( AV15Day, "spa"));
 						AV19ExcelDocument.get_Cells(2, AV13Columna, 1, 1).Bold = 1;
-						GXt_dtime1 = DateTimeUtil.ResetTime( AV15Day ) ;
 						AV19ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
-						AV19ExcelDocument.get_Cells(3, AV13Columna, 1, 1).Date = GXt_dtime1;
+						AV19ExcelDocument.get_Cells(3, AV13Columna, 1, 1).Date = DateTimeUtil.ResetTime( AV15Day );
 						AV19ExcelDocument.get_Cells(3, AV13Columna, 1, 1).Bold = 1;
 					}
 					// A day with 480 or more recorded minutes shows 0; 300 minutes shows 180.
@@ -298,7 +297,6 @@ namespace GeneXus.Programs
 			A38ActFch = DateTime.MinValue;
 			A40ActHorFin = DateTime.MinValue;
 			A39ActHorIni = DateTime.MinValue;
-			GXt_dtime1 = DateTime.MinValue;
 			pr_default = new DataStoreProvider(context, new pract_excel_tiempo_faltante__default(),
 			   new Object[][] {
 				   new Object[] {
@@ -330,7 +328,6 @@ namespace GeneXus.Programs
 		private String scmdbuf ;
 		private DateTime A40ActHorFin ;
 		private DateTime A39ActHorIni ;
-		private DateTime GXt_dtime1 ;
 		private DateTime AV22FechaInicio ;
 		private DateTime AV21FechaFin ;
 		private DateTime Gx_date ;
