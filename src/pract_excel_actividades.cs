@@ -142,7 +142,7 @@ namespace GeneXus.Programs
 			if ( returnInSub )
 			{
 				cleanup();
-				if (true) return;
+				return;
 			}
 			// Clear removes any content already present in the opened file before the header is
 			// written.
@@ -411,7 +411,7 @@ namespace GeneXus.Programs
 			if ( returnInSub )
 			{
 				cleanup();
-				if (true) return;
+				return;
 			}
 			// Close runs only on success, because S111 already closes the document when it finds
 			// an error.
@@ -433,7 +433,7 @@ namespace GeneXus.Programs
 				AV14ErrorMessage = AV15ExcelDocument.ErrDescription;
 				AV15ExcelDocument.Close();
 				returnInSub = true;
-				if (true) return;
+				return;
 			}
 		}
 

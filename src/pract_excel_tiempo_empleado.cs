@@ -326,7 +326,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
          AV20ErrorMessage = AV21ExcelDocument.ErrDescription;
          AV21ExcelDocument.Close();
          returnInSub = true;
-         if (true) return;
+         return;
       }
    }
 

@@ -237,7 +237,7 @@ namespace GeneXus.Programs
 					AV19ExcelDocument.get_Cells(AV12CellRow, AV13Columna, 1, 1).Number = AV31TOTAL_TIEMPO_DIA;
 					AV13Columna = AV13Columna+1;
 				}
-				AV15Day = DateTimeUtil.DAdd( AV15Day, (1));
+				AV15Day = DateTimeUtil.DAdd( AV15Day, 1);
 			}
 		}
 
@@ -253,7 +253,7 @@ namespace GeneXus.Programs
 				AV18ErrorMessage = AV19ExcelDocument.ErrDescription;
 				AV19ExcelDocument.Close();
 				returnInSub = true;
-				if (true) return;
+				return;
 			}
 		}
 
