@@ -237,12 +237,12 @@ public class pract_excel_tiempo_empleado : GXProcedure
    }
 
    /// <summary>
-   /// Writes one row per activity of the current task and adds its minutes to AV33TOTAL_TIEMPO_DIA.
+   /// Writes one row per activity of the current task and adds its minutes to AV33TOTAL_TIEMPO_TAREA.
    /// The cursor orders rows by user code, so each collaborator's activities stay together.
    /// </summary>
    protected void S111( )
    {
-      AV33TOTAL_TIEMPO_DIA = 0;
+      AV33TOTAL_TIEMPO_TAREA = 0;
       AV8ActUseNomC = "";
       /* Using cursor P00293 */
       pr_default.execute(1, new Object[] {AV38VAR_CActCod});
@@ -282,7 +282,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
          AV39VAR1_MINU = AV39VAR1_MINU-AV40VAR2_MINU;
          // The running total is reset for each task in S111. It feeds the total row written by
          // S121.
-         AV33TOTAL_TIEMPO_DIA = AV33TOTAL_TIEMPO_DIA+AV39VAR1_MINU;
+         AV33TOTAL_TIEMPO_TAREA = AV33TOTAL_TIEMPO_TAREA+AV39VAR1_MINU;
          AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+1, 1, 1).Text = A183ActUseNomC;
          // The date format is set before each Date assignment so the activity date shows as a date
          // only. ResetTime removes the time of day from the value.
@@ -309,7 +309,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
    {
       AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+6, 1, 1).Text = " TOTAL EMPLEADO ";
       AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+6, 1, 1).Bold = 1;
-      AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+7, 1, 1).Number = AV33TOTAL_TIEMPO_DIA;
+      AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+7, 1, 1).Number = AV33TOTAL_TIEMPO_TAREA;
       AV21ExcelDocument.get_Cells(AV14CellRow, AV26FirstColumn+7, 1, 1).Bold = 1;
    }
 
@@ -416,7 +416,7 @@ public class pract_excel_tiempo_empleado : GXProcedure
       context.Gx_err = 0;
    }
 
-   private int AV33TOTAL_TIEMPO_DIA ;
+   private int AV33TOTAL_TIEMPO_TAREA ;
    private int AV30Random ;
    private int AV14CellRow ;
    private int AV26FirstColumn ;
